@@ -15,9 +15,10 @@ public class MainMenu : MonoBehaviour
     public void LoadGame()
     {
        
-        // The pause menu sets timeScale to 0; this puts it back so a new game does not start
-        // frozen.
+        // The pause menu sets timeScale to 0 and GameIsPaused; this puts both back so a new game
+        // does not start frozen or paused.
         Time.timeScale = 1f; 
+        PauseMenu.GameIsPaused = false;
         SceneManager.LoadScene("Game");
     }
     

@@ -19,10 +19,15 @@ static class Play
         return Example.Screen();
     }
 
-    // A new game from the menu's Play button; a calm one has its spawners switched off.
     public static string Game(bool calm = true)
     {
         Menu();
+        return NewGame(calm);
+    }
+
+    // A new game from the menu's Play button; a calm one has its spawners switched off.
+    public static string NewGame(bool calm = true)
+    {
         string screen = Example.Run("button LoadGame");
         List<EnemySpawnerScript> spawners = Engine.Live<EnemySpawnerScript>();
         boxer = spawners[0].enemyPrefab;

@@ -54,6 +54,19 @@ public class SceneTests
     }
 
     [Fact]
+    public void NewGameAfterLeavingAPausedGameIsNotPaused()
+    {
+        Play.Game();
+        Play.Run("key Escape");
+        Play.Run("button LoadMenu");
+        Play.NewGame();
+        PBEHealth boxer = Play.Place(Play.boxer, 0.8f, 0.5f).GetComponent<PBEHealth>();
+        Play.Run("click");
+        Assert.Equal(99f, boxer.currentHealth);
+        Assert.EndsWith("PAUSED", Play.Run("key Escape"));
+    }
+
+    [Fact]
     public void DeathSavesTheDaysSurvivedAndShowsThem()
     {
         Play.Game();

@@ -115,8 +115,8 @@ public class PlayerScript : MonoBehaviour
         if (!isUltimateReady)
         {
             
-            // The ultimate countdown also runs inside ActivateUltimate, so during cooldown it goes
-            // down about twice as fast.
+            // This Update countdown is the only thing that lowers ultimateCooldownTimer; the loop in
+            // ActivateUltimate waits on it.
             ultimateCooldownTimer -= Time.deltaTime;
 
             if (ultimateCooldownTimer <= 0f)
@@ -241,7 +241,6 @@ public class PlayerScript : MonoBehaviour
 
         while (ultimateCooldownTimer > 0)
         {
-            ultimateCooldownTimer -= Time.deltaTime;
             ultimateCooldownText.text = $"R: {ultimateCooldownTimer:F1}s";
             yield return null;
         }

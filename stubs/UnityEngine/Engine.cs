@@ -35,7 +35,8 @@ namespace UnityEngine
         internal static string sceneToLoad;
         static int frame;
 
-        // Puts back the engine's state for a new run: the clock, time scale, input and settings.
+        // Puts back the engine's state for a new run: the clock, time scale, input, settings and the
+        // layers that physics ignores.
         public static void Reset()
         {
             time = 0;
@@ -43,6 +44,7 @@ namespace UnityEngine
             axis = 0f;
             quit = false;
             prefs.Clear();
+            Physics2D.ignored.Clear();
         }
 
         // One frame of dt seconds: Start, FixedUpdate, physics, Update, coroutines, destroys and

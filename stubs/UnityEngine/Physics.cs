@@ -80,7 +80,7 @@ namespace UnityEngine
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
         internal static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+        internal static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
         {

@@ -32,12 +32,21 @@ public class EnemySpawnerScript : MonoBehaviour
     void SpawnEnemy()
     {
         Vector2 spawnPosition = GetRandomSpawnPosition();
+        int maxAttempts = 10;
+        int currentAttempt = 0;
 
-        // No attempt limit: if the whole ground width lies within safeDistanceFromPlayer of the
-        // player, this loop never ends.
-        while (Vector2.Distance(spawnPosition, playerTransform.position) < safeDistanceFromPlayer)
+        // Up to 10 re-rolls after the first pick, as the sniper spawner does; if all are rejected,
+        // for instance when the whole ground lies within safeDistanceFromPlayer, nothing spawns
+        // this interval.
+        while (Vector2.Distance(spawnPosition, playerTransform.position) < safeDistanceFromPlayer && currentAttempt < maxAttempts)
         {
             spawnPosition = GetRandomSpawnPosition();
+            currentAttempt++;
+        }
+
+        if (Vector2.Distance(spawnPosition, playerTransform.position) < safeDistanceFromPlayer)
+        {
+            return;
         }
 
         GameObject enemy = Instantiate(enemyPrefab, new Vector3(spawnPosition.x, spawnPosition.y, 0f), Quaternion.identity);

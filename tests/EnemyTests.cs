@@ -47,6 +47,9 @@ public class EnemyTests
         List<BoxerScript> boxers = Engine.Live<BoxerScript>();
         Assert.True(boxers.Count > 40);
         Assert.All(boxers, b => Assert.True(Mathf.Abs(b.transform.position.x) >= 19.9f));
+        spawner.safeDistanceFromPlayer = 1000f;
+        Play.Run("wait 1");
+        Assert.Equal(boxers.Count, Engine.Live<BoxerScript>().Count);
     }
 
     [Fact]

@@ -54,7 +54,7 @@ public class SniperSpawnerScript : MonoBehaviour
             currentAttempt++;
         }
 
-        if (currentAttempt < maxAttempts)
+        if (Vector2.Distance(spawnPosition, playerTransform.position) >= safeDistanceFromPlayer && !IsPositionOccupied(spawnPosition))
         {
             GameObject sniper = Instantiate(sniperPrefab, new Vector3(spawnPosition.x, spawnYCoordinate, 0f), Quaternion.identity);
         }

@@ -49,7 +49,7 @@ public class EnemySpawnerScript : MonoBehaviour
             return;
         }
 
-        GameObject enemy = Instantiate(enemyPrefab, new Vector3(spawnPosition.x, spawnPosition.y, 0f), Quaternion.identity);
+        Instantiate(enemyPrefab, new Vector3(spawnPosition.x, spawnPosition.y, 0f), Quaternion.identity);
     }
 
     Vector2 GetRandomSpawnPosition()

@@ -56,7 +56,7 @@ public class SniperSpawnerScript : MonoBehaviour
 
         if (Vector2.Distance(spawnPosition, playerTransform.position) >= safeDistanceFromPlayer && !IsPositionOccupied(spawnPosition))
         {
-            GameObject sniper = Instantiate(sniperPrefab, new Vector3(spawnPosition.x, spawnYCoordinate, 0f), Quaternion.identity);
+            Instantiate(sniperPrefab, new Vector3(spawnPosition.x, spawnYCoordinate, 0f), Quaternion.identity);
         }
     }
 
